@@ -35,7 +35,7 @@ namespace Obrotro.Xaxd.Cdf.Net
 
         /// <summary>
         /// A tracer of the same module whose records carry these caller details; the tracer it is
-        /// called on keeps none.
+        /// called on is left as it is.
         /// </summary>
         public Trace WithCallerInfo(string method, string file, int line)
         {
