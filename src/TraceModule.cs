@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
-
-using Obrotro.Xaxd.Cdf.Net;
 
 namespace Obrotro.Diagnostics.Tracing
 {
